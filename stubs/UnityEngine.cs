@@ -97,8 +97,6 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-
 		internal Component Copy() { return (Component)MemberwiseClone(); }
 	}
 

@@ -192,11 +192,11 @@ public class GameTests {
 		Level(1);
 		Play("frames 2");
 		DinoAi dino = Get<DinoAi>("Elephant(Clone)");
-		Assert.Equal(("walk", 3f), (dino.GetComponent<Animation>().playing, dino.GetComponent<NavMeshAgent>().speed));
-		Assert.Equal(dino.targetPosition.transform.position, dino.GetComponent<NavMeshAgent>().destination);
+		Assert.Equal(("walk", 3f), (dino.gameObject.GetComponent<Animation>().playing, dino.gameObject.GetComponent<NavMeshAgent>().speed));
+		Assert.Equal(dino.targetPosition.transform.position, dino.gameObject.GetComponent<NavMeshAgent>().destination);
 		dino.transform.position = dino.targetPosition.transform.position;
 		Play("frames 1");
-		Assert.Equal(("idleEat", 0f), (dino.GetComponent<Animation>().playing, dino.GetComponent<NavMeshAgent>().speed));
+		Assert.Equal(("idleEat", 0f), (dino.gameObject.GetComponent<Animation>().playing, dino.gameObject.GetComponent<NavMeshAgent>().speed));
 	}
 
 	[Fact]
@@ -228,11 +228,11 @@ public class GameTests {
 		DinoAi dino = Get<DinoAi>("Elephant(Clone)");
 		float before = dino.transform.position.magnitude;
 		Play("set Elephant(Clone) BulletHit 3", "frames 1");
-		Assert.Equal(("run", 5.5f), (dino.GetComponent<Animation>().playing, dino.GetComponent<NavMeshAgent>().speed));
+		Assert.Equal(("run", 5.5f), (dino.gameObject.GetComponent<Animation>().playing, dino.gameObject.GetComponent<NavMeshAgent>().speed));
 		Assert.True(dino.transform.position.magnitude < before);
 		Play("set Elephant(Clone) BulletHit 2", "move Elephant(Clone) 0 0 5", "frames 1");
-		Assert.Equal("tuskAttackR", dino.GetComponent<Animation>().playing);
-		Assert.Equal(played, dino.GetComponent<AudioSource>().lastPlayed?.name);
+		Assert.Equal("tuskAttackR", dino.gameObject.GetComponent<Animation>().playing);
+		Assert.Equal(played, dino.gameObject.GetComponent<AudioSource>().lastPlayed?.name);
 		Play("frames 126");
 		Assert.True(Get<UISlider>("health").value < 1);
 	}
@@ -243,7 +243,7 @@ public class GameTests {
 		DinoAi dino = Get<DinoAi>("Elephant(Clone)");
 		dino.BulletHit = 4;
 		Play("frames 119");
-		Assert.Equal(("death", 0f), (dino.GetComponent<Animation>().playing, dino.GetComponent<NavMeshAgent>().speed));
+		Assert.Equal(("death", 0f), (dino.gameObject.GetComponent<Animation>().playing, dino.gameObject.GetComponent<NavMeshAgent>().speed));
 		Assert.True(dino);
 		Play("frames 4");
 		Assert.False(dino);
@@ -327,8 +327,8 @@ public class GameTests {
 		Level(1);
 		Play("frames 2");
 		DesertStag stag = Get<DesertStag>("Stag");
-		Animation animation = stag.GetComponent<Animation>();
-		NavMeshAgent agent = stag.GetComponent<NavMeshAgent>();
+		Animation animation = stag.gameObject.GetComponent<Animation>();
+		NavMeshAgent agent = stag.gameObject.GetComponent<NavMeshAgent>();
 		Assert.Equal(("walk", 2f), (animation.playing, agent.speed));
 		Assert.Equal(stag.targetPosition.transform.position, agent.destination);
 		Transform player = Named("Player").transform;
