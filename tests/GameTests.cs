@@ -43,6 +43,8 @@ public class GameTests {
 		Play("frames 2");
 	}
 
+	static readonly string[] GameScreens = { "GamePlay", "Pause", "GameOver", "LevelComplet", "Player" };
+
 	static string[] Shown(params string[] names) { return names.Where(name => Named(name).activeSelf).ToArray(); }
 
 	[Fact]
@@ -190,8 +192,11 @@ public class GameTests {
 	[Fact]
 	public void DinoFarFromThePlayerWalksToItsWaypointAndEatsThere() {
 		Level(1);
-		Play("frames 2");
+		Play("frames 1");
 		DinoAi dino = Get<DinoAi>("Elephant(Clone)");
+		// Off its waypoint, which may be the spawn point it stands on.
+		dino.transform.position = dino.targetPosition.transform.position + new Vector3(0, 0, 10);
+		Play("frames 1");
 		Assert.Equal(("walk", 3f), (dino.gameObject.GetComponent<Animation>().playing, dino.gameObject.GetComponent<NavMeshAgent>().speed));
 		Assert.Equal(dino.targetPosition.transform.position, dino.gameObject.GetComponent<NavMeshAgent>().destination);
 		dino.transform.position = dino.targetPosition.transform.position;
@@ -258,7 +263,7 @@ public class GameTests {
 		Assert.False(master.isGamOver);
 		Play("set health value 0.09", "frames 1");
 		Assert.True(master.isGamOver);
-		Assert.Equal(new[] { "GameOver" }, Shown("GamePlay", "Pause", "GameOver", "LevelComplet", "Player"));
+		Assert.Equal(new[] { "GameOver" }, Shown(GameScreens));
 		Play("click GameMaster Restart", "frames 1");
 		Assert.False(master);
 		Assert.False(Get<GameMaster>("GameMaster").isGamOver);
@@ -280,7 +285,7 @@ public class GameTests {
 		GameMaster master = Get<GameMaster>("GameMaster");
 		Play("set Elephant(Clone) BulletHit 4", "frames 125");
 		Assert.True(master.isComplet);
-		Assert.Equal(new[] { "LevelComplet" }, Shown("GamePlay", "Pause", "GameOver", "LevelComplet", "Player"));
+		Assert.Equal(new[] { "LevelComplet" }, Shown(GameScreens));
 		for (int next = 2; next <= 9; next++) {
 			Assert.Equal(next == level + 1 ? 1 : 0, PlayerPrefs.GetInt("L" + next));
 		}
