@@ -271,7 +271,7 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime { get { return 1f / 60f; } }
-		public static float time { get; internal set; }
+		public static float time { get { return Engine.frame / 60f; } }
 	}
 
 	public static class Random {
@@ -345,7 +345,7 @@ namespace UnityEngine {
 		internal static int pending = -1;
 		static readonly List<Routine> coroutines = new List<Routine>();
 		static Action<string> build;
-		static int frame;
+		internal static int frame;
 
 		class Routine {
 			public MonoBehaviour owner;
@@ -359,7 +359,6 @@ namespace UnityEngine {
 			levels = levelNames;
 			build = buildLevel;
 			frame = 0;
-			Time.time = 0;
 			quit = false;
 			PlayerPrefs.values.Clear();
 			Input.keys.Clear();
@@ -368,7 +367,6 @@ namespace UnityEngine {
 		}
 
 		public static void Frame() {
-			Time.time = frame / 60f;
 			List<Behaviour> live = Behaviours();
 			foreach (Behaviour behaviour in live) {
 				if (!behaviour.started && Live(behaviour)) {
