@@ -153,13 +153,6 @@ public class DinoAi : MonoBehaviour {
 			else if(PlayerDistance < 10)
 			{
 	
-						// Sound plays only when the stored SoundOn preference is the string
-						// "True".
-						if(PlayerPrefs.GetString("SoundOn") == "True")
-						{
-								gameObject.GetComponent<AudioSource>().PlayOneShot(Attacksound);
-						
-						}
 						 gameObject.GetComponent<Animation>().CrossFade("tuskAttackR", 0.1f);
 
 				
@@ -179,6 +172,12 @@ public class DinoAi : MonoBehaviour {
 							{
 								if(GameObject.Find("GameMaster").GetComponent<GameMaster>().iSEscaped == false)
 								{
+									// The sound plays with each hit, only when the stored SoundOn
+									// preference is the string "True".
+									if(PlayerPrefs.GetString("SoundOn") == "True")
+									{
+										gameObject.GetComponent<AudioSource>().PlayOneShot(Attacksound);
+									}
 											GameObject.Find("health").GetComponent<UISlider>().value -= 0.1f;
                    Instantiate(Blood, BloodSpawn.position, BloodSpawn.rotation);
            

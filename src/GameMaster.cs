@@ -233,6 +233,11 @@ public class GameMaster : MonoBehaviour {
 			GamOver.gameObject.SetActive(false);
 			Complet.gameObject.SetActive(false);
 			CFPP.gameObject.SetActive(true);
+            // Pause, game over and complete mute the music; play unmutes it when music is on.
+            if (PlayerPrefs.GetString("MusicOn") == "True")
+            {
+                gameObject.GetComponent<AudioSource>().mute = false;
+            }
 			
 		}
 

@@ -151,8 +151,9 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public bool mute;
 		public AudioClip lastPlayed { get; private set; }
+		public int oneShots { get; private set; }
 
-		public void PlayOneShot(AudioClip clip) { lastPlayed = clip; }
+		public void PlayOneShot(AudioClip clip) { lastPlayed = clip; oneShots++; }
 	}
 
 	public class AudioClip : Object {

@@ -237,9 +237,10 @@ public class GameTests {
 		Assert.True(dino.transform.position.magnitude < before);
 		Play("set Elephant(Clone) BulletHit 2", "move Elephant(Clone) 0 0 5", "frames 1");
 		Assert.Equal("tuskAttackR", dino.gameObject.GetComponent<Animation>().playing);
-		Assert.Equal(played, dino.gameObject.GetComponent<AudioSource>().lastPlayed?.name);
 		Play("frames 126");
 		Assert.True(Get<UISlider>("health").value < 1);
+		AudioSource audio = dino.gameObject.GetComponent<AudioSource>();
+		Assert.Equal((played, played == null ? 0 : 1), (audio.lastPlayed?.name, audio.oneShots));
 	}
 
 	[Fact]
@@ -304,6 +305,7 @@ public class GameTests {
 		Assert.True(Get<AudioSource>("GameMaster").mute);
 		Play("click GameMaster Resume", "frames 1");
 		Assert.Equal(new[] { "GamePlay", "CF-FPP", "Player" }, Shown(screens));
+		Assert.False(Get<AudioSource>("GameMaster").mute);
 		Play("click GameMaster Menu", "frames 1");
 		Assert.Equal(0, Application.loadedLevel);
 	}
