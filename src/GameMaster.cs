@@ -156,8 +156,7 @@ public class GameMaster : MonoBehaviour {
 		
 		
 		int n = totalDinLeft.Length;
-        string a = string.Format("{0}", n);
-        dinoLabel.text = a;
+        dinoLabel.text = string.Format("{0}", n);
 
         // Defeat is read from the NGUI "health" slider rather than the health field: below 0.1 the
         // game is over. Once set, isGamOver stays true until Restart reloads the scene.
